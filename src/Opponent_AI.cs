@@ -59,12 +59,16 @@ public class Opponent_AI : UnityEngine.MonoBehaviour
 				}
 			}
 			this.LineChange();
-			// This only cuts torque once the speed reaches 40 and never applies it, so any drive
-			// comes from torque set elsewhere.
+			// Drives the front wheels with m_torq below 40 km/h and cuts the torque at 40 and above.
 			if(speed >= 40)
 			{
 				this.wheels_[0].motorTorque = 0;
 				this.wheels_[1].motorTorque = 0;
+			}
+			else
+			{
+				this.wheels_[0].motorTorque = this.m_torq;
+				this.wheels_[1].motorTorque = this.m_torq;
 			}
 		}
 		else
