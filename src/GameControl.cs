@@ -73,13 +73,14 @@ public class GameControl : UnityEngine.MonoBehaviour
 			if(!this.pause_ && !this.gameOver)
 			{
 				this.pause_ = true;
-				// Escape only pauses when not already paused and not over. A second press only
-				// clears pause_ and leaves timeScale at 0. Resume() restores the speed.
+				// Escape only pauses when not already paused and not over. A second press resumes
+				// at normal speed.
 				UnityEngine.Time.timeScale = 0;
 			}
 			else if(this.pause_)
 			{
 				this.pause_ = false;
+				UnityEngine.Time.timeScale = 1;
 			}
 		}
 	}
@@ -92,6 +93,10 @@ public class GameControl : UnityEngine.MonoBehaviour
 	public virtual void OnGUI()
 	{
 		AutoResize(Swidth,Sheight);
+		if(this.play_signin)
+		{
+			this.LeaderBoard_PopUp();
+		}
 		if(this.gameOver)
 		{
 			if(!this.once_over)
