@@ -35,7 +35,8 @@ namespace UnityEngine
 				{
 					foreach(FieldInfo field in type.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
 					{
-						if(field.GetValue(copy) is Object[] array)
+						object value = field.GetValue(copy);
+						if(value is Object[] array)
 						{
 							array = (Object[])array.Clone();
 							for(int i = 0; i < array.Length; i++)
@@ -44,7 +45,7 @@ namespace UnityEngine
 							}
 							field.SetValue(copy,array);
 						}
-						else if(field.GetValue(copy) is Object reference)
+						else if(value is Object reference)
 						{
 							field.SetValue(copy,Object.CopyOf(copies,reference));
 						}
@@ -490,9 +491,10 @@ namespace UnityEngine
 		public float this[int index] { get { return index == 0 ? this.x : index == 1 ? this.y : this.z; } }
 	}
 
+	// Only the parts that are read or set here.
 	public struct Quaternion
 	{
-		public float x, y, z, w;
+		public float y, w;
 
 		public static Quaternion identity { get { return new Quaternion { w = 1 }; } }
 	}
@@ -556,14 +558,14 @@ namespace UnityEngine
 		public static bool Raycast(Vector3 origin, Vector3 direction, out RaycastHit hitInfo, float maxDistance)
 		{
 			hitInfo = new RaycastHit();
-			foreach(GameObject g in GameObject.scene.Where(g => g.active && g.GetComponent<Collider>() != null))
+			foreach(Collider box in GameObject.scene.Where(g => g.active).Select(g => g.GetComponent<Collider>()).Where(c => c != null))
 			{
-				Vector3 size = g.GetComponent<Collider>().size;
+				Vector3 size = box.size;
 				float near = 0;
 				float far = maxDistance;
 				for(int i = 0; i < 3; i++)
 				{
-					float low = g.transform.position[i] - size[i] / 2 - origin[i];
+					float low = box.transform.position[i] - size[i] / 2 - origin[i];
 					float high = low + size[i];
 					if(direction[i] == 0)
 					{
