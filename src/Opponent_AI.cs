@@ -93,21 +93,23 @@ public class Opponent_AI : UnityEngine.MonoBehaviour
 		hit1 = new UnityEngine.RaycastHit();
 		UnityEngine.RaycastHit h2;
 		h2 = new UnityEngine.RaycastHit();
-		// Both rays start 1 unit up so they clear the road. A ray that misses leaves distance at
-		// 0, which counts as blocked (0 <= 4.5).
-		UnityEngine.Physics.Raycast(new UnityEngine.Vector3(this.transform.position.x,this.transform.position.y + 1,this.transform.position.z),UnityEngine.Vector3.left,out h2,100);
-		UnityEngine.Physics.Raycast(new UnityEngine.Vector3(this.transform.position.x,this.transform.position.y + 1,this.transform.position.z),UnityEngine.Vector3.right,out hit1,100);
+		// Both rays start 1 unit up so they clear the road. A side counts as blocked only when its
+		// ray hits within 4.5; a ray that misses leaves that side clear.
+		bool hitsleft;
+		hitsleft = UnityEngine.Physics.Raycast(new UnityEngine.Vector3(this.transform.position.x,this.transform.position.y + 1,this.transform.position.z),UnityEngine.Vector3.left,out h2,100);
+		bool hitsright;
+		hitsright = UnityEngine.Physics.Raycast(new UnityEngine.Vector3(this.transform.position.x,this.transform.position.y + 1,this.transform.position.z),UnityEngine.Vector3.right,out hit1,100);
 		bool isleft;
 		isleft = new bool();
 		bool isright;
 		isright = new bool();
 		// The right-hand hit sets isleft and the left-hand hit sets isright. The lane targets
 		// below depend on this pairing, so swap both together or neither.
-		if(!(hit1.distance <= 4.5f))
+		if(!hitsright || !(hit1.distance <= 4.5f))
 		{
 			isleft = true;
 		}
-		if(!(h2.distance <= 4.5f))
+		if(!hitsleft || !(h2.distance <= 4.5f))
 		{
 			isright = true;
 		}

@@ -61,19 +61,21 @@ public class Opponent_AI_Main : UnityEngine.MonoBehaviour
 		hit1 = new UnityEngine.RaycastHit();
 		UnityEngine.RaycastHit h2;
 		h2 = new UnityEngine.RaycastHit();
-		UnityEngine.Physics.Raycast(new UnityEngine.Vector3(this.transform.position.x,this.transform.position.y + 1,this.transform.position.z),UnityEngine.Vector3.left,out h2,100);
-		UnityEngine.Physics.Raycast(new UnityEngine.Vector3(this.transform.position.x,this.transform.position.y + 1,this.transform.position.z),UnityEngine.Vector3.right,out hit1,100);
+		bool hitsleft;
+		hitsleft = UnityEngine.Physics.Raycast(new UnityEngine.Vector3(this.transform.position.x,this.transform.position.y + 1,this.transform.position.z),UnityEngine.Vector3.left,out h2,100);
+		bool hitsright;
+		hitsright = UnityEngine.Physics.Raycast(new UnityEngine.Vector3(this.transform.position.x,this.transform.position.y + 1,this.transform.position.z),UnityEngine.Vector3.right,out hit1,100);
 		bool isleft;
 		isleft = new bool();
 		bool isright;
 		isright = new bool();
-		// A missed ray reads as distance 0, which counts as blocked. The right-hand result feeds
-		// isleft.
-		if(!(hit1.distance <= 4.5f))
+		// A side counts as blocked only when its ray hits within 4.5; a missed ray leaves it clear.
+		// The right-hand result feeds isleft.
+		if(!hitsright || !(hit1.distance <= 4.5f))
 		{
 			isleft = true;
 		}
-		if(!(h2.distance <= 4.5f))
+		if(!hitsleft || !(h2.distance <= 4.5f))
 		{
 			isright = true;
 		}

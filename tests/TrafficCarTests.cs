@@ -16,6 +16,15 @@ public class TrafficCarTests
 		return Cars()[0].GetComponent<Opponent_AI>();
 	}
 
+	// Takes the road edges away, so that a car's side rays meet nothing and miss.
+	private static void EmptyRoad()
+	{
+		foreach(UnityEngine.GameObject edge in Array.FindAll(UnityEngine.GameObject.FindGameObjectsWithTag("Untagged"),g => g.name == "road_edge"))
+		{
+			edge.SetActive(false);
+		}
+	}
+
 	private static float X(UnityEngine.Component car)
 	{
 		return car.transform.position.x;
@@ -47,6 +56,7 @@ public class TrafficCarTests
 	public void TrafficCarDrivesBelowFortyAndChangesLanes()
 	{
 		Opponent_AI ai = TrafficCarTests.Car(0);
+		TrafficCarTests.EmptyRoad();
 		UnityEngine.Host.Frame(1f / 60);
 		Assert.Same(UnityEngine.GameObject.FindGameObjectWithTag("GameController").GetComponent<GameControl>(),ai.game_control);
 		Assert.True(ai.GetComponent<UnityEngine.AudioSource>().isPlaying);
@@ -167,6 +177,7 @@ public class TrafficCarTests
 	{
 		Scenes.Menu().sapwn_obj();
 		Opponent_AI_Main ai = Cars()[0].GetComponent<Opponent_AI_Main>();
+		TrafficCarTests.EmptyRoad();
 		Scenes.Frames(1);
 		Assert.InRange(Math.Abs(X(ai)),0.5f,1);
 		Assert.Equal(300,ai.wheels_[0].motorTorque);
