@@ -21,7 +21,7 @@ public class Opponent_AI : UnityEngine.MonoBehaviour
 	{
 		// This requires an object tagged "GameController" carrying GameControl. Otherwise
 		// game_control is null and Update throws.
-		this.game_control = ((GameControl)(UnityEngine.GameObject.FindGameObjectWithTag("GameController").GetComponent("GameControl")));
+		this.game_control = UnityEngine.GameObject.FindGameObjectWithTag("GameController").GetComponent<GameControl>();
 	}
 
 	public virtual void Start()
@@ -89,37 +89,35 @@ public class Opponent_AI : UnityEngine.MonoBehaviour
 
 	public virtual void AI()
 	{
-		UnityEngine.RaycastHit hit1;
-		hit1 = new UnityEngine.RaycastHit();
-		UnityEngine.RaycastHit h2;
-		h2 = new UnityEngine.RaycastHit();
+		UnityEngine.RaycastHit right_hit;
+		UnityEngine.RaycastHit left_hit;
 		// Both rays start 1 unit up so they clear the road. A side counts as blocked only when its
 		// ray hits within 4.5; a ray that misses leaves that side clear.
 		bool hitsleft;
-		hitsleft = UnityEngine.Physics.Raycast(new UnityEngine.Vector3(this.transform.position.x,this.transform.position.y + 1,this.transform.position.z),UnityEngine.Vector3.left,out h2,100);
+		hitsleft = UnityEngine.Physics.Raycast(new UnityEngine.Vector3(this.transform.position.x,this.transform.position.y + 1,this.transform.position.z),UnityEngine.Vector3.left,out left_hit,100);
 		bool hitsright;
-		hitsright = UnityEngine.Physics.Raycast(new UnityEngine.Vector3(this.transform.position.x,this.transform.position.y + 1,this.transform.position.z),UnityEngine.Vector3.right,out hit1,100);
+		hitsright = UnityEngine.Physics.Raycast(new UnityEngine.Vector3(this.transform.position.x,this.transform.position.y + 1,this.transform.position.z),UnityEngine.Vector3.right,out right_hit,100);
 		bool isleft;
-		isleft = new bool();
+		isleft = false;
 		bool isright;
-		isright = new bool();
+		isright = false;
 		// The right-hand hit sets isleft and the left-hand hit sets isright. The lane targets
 		// below depend on this pairing, so swap both together or neither.
-		if(!hitsright || !(hit1.distance <= 4.5f))
+		if(!hitsright || right_hit.distance > 4.5f)
 		{
 			isleft = true;
 		}
-		if(!hitsleft || !(h2.distance <= 4.5f))
+		if(!hitsleft || left_hit.distance > 4.5f)
 		{
 			isright = true;
 		}
 		// Off-centre by more than 0.75, the car heads back to the middle lane at x = 0. Otherwise
 		// it picks a side lane at ±3.5 at random. If neither side is clear, des_x is kept.
-		if(this.cur_x > 0.75f && isright != false)
+		if(this.cur_x > 0.75f && isright)
 		{
 			this.des_x = 0;
 		}
-		else if(this.cur_x < -0.75f && isleft != false)
+		else if(this.cur_x < -0.75f && isleft)
 		{
 			this.des_x = 0;
 		}
@@ -127,11 +125,11 @@ public class Opponent_AI : UnityEngine.MonoBehaviour
 		{
 			int rand;
 			rand = UnityEngine.Random.Range(0,2);
-			if(rand > 0 && isleft != false)
+			if(rand > 0 && isleft)
 			{
 				this.des_x = 3.5f;
 			}
-			else if(isright != false)
+			else if(isright)
 			{
 				this.des_x = -3.5f;
 			}
@@ -140,14 +138,14 @@ public class Opponent_AI : UnityEngine.MonoBehaviour
 
 	public virtual void LineChange()
 	{
-		float dir;
+		float new_x;
 		// Moves x toward des_x by deltaTime*0.2 of the gap each frame. At 60 fps that is about
 		// 0.33% per frame, so it eases in slowly and never lands exactly on the target.
-		dir = UnityEngine.Mathf.Lerp(this.gameObject.transform.position.x,this.des_x,UnityEngine.Time.deltaTime * 0.2f);
+		new_x = UnityEngine.Mathf.Lerp(this.gameObject.transform.position.x,this.des_x,UnityEngine.Time.deltaTime * 0.2f);
 		UnityEngine.Vector3 pos;
 		pos = this.gameObject.transform.position;
 		float _;
-		pos.x = _ = dir;
+		pos.x = _ = new_x;
 		UnityEngine.Vector3 _1;
 		this.gameObject.transform.position = _1 = pos;
 		this.cur_x = this.gameObject.transform.position.x;
@@ -171,20 +169,20 @@ public class Opponent_AI : UnityEngine.MonoBehaviour
 	{
 		float obj_wleft;
 		obj_wleft = UnityEngine.Mathf.LerpAngle(this.w_l.localEulerAngles.y,0,UnityEngine.Time.deltaTime * 4);
-		UnityEngine.Vector3 ang33;
-		ang33 = this.w_l.localEulerAngles;
+		UnityEngine.Vector3 ang_wleft;
+		ang_wleft = this.w_l.localEulerAngles;
 		float _;
-		ang33.y = _ = obj_wleft;
+		ang_wleft.y = _ = obj_wleft;
 		UnityEngine.Vector3 _1;
-		this.w_l.localEulerAngles = _1 = ang33;
+		this.w_l.localEulerAngles = _1 = ang_wleft;
 		float obj_wright;
 		obj_wright = UnityEngine.Mathf.LerpAngle(this.w_r.localEulerAngles.y,0,UnityEngine.Time.deltaTime * 4);
-		UnityEngine.Vector3 ang44;
-		ang44 = this.w_r.localEulerAngles;
+		UnityEngine.Vector3 ang_wright;
+		ang_wright = this.w_r.localEulerAngles;
 		float _2;
-		ang44.y = _2 = obj_wright;
+		ang_wright.y = _2 = obj_wright;
 		UnityEngine.Vector3 _3;
-		this.w_r.localEulerAngles = _3 = ang44;
+		this.w_r.localEulerAngles = _3 = ang_wright;
 		float obj;
 		// A y angle of -90 is the straight-ahead heading. The pitch and roll lines after it hold
 		// the body level.
@@ -197,20 +195,20 @@ public class Opponent_AI : UnityEngine.MonoBehaviour
 		this.gameObject.transform.localEulerAngles = _5 = ang;
 		int obj_rot_x;
 		obj_rot_x = 0;
-		UnityEngine.Vector3 ang2;
-		ang2 = this.gameObject.transform.eulerAngles;
+		UnityEngine.Vector3 ang_x;
+		ang_x = this.gameObject.transform.eulerAngles;
 		float _6;
-		ang2.x = _6 = obj_rot_x;
+		ang_x.x = _6 = obj_rot_x;
 		UnityEngine.Vector3 _7;
-		this.gameObject.transform.eulerAngles = _7 = ang2;
+		this.gameObject.transform.eulerAngles = _7 = ang_x;
 		int obj_rot_z;
 		obj_rot_z = 0;
-		UnityEngine.Vector3 ang3;
-		ang3 = this.gameObject.transform.eulerAngles;
+		UnityEngine.Vector3 ang_z;
+		ang_z = this.gameObject.transform.eulerAngles;
 		float _8;
-		ang3.z = _8 = obj_rot_z;
+		ang_z.z = _8 = obj_rot_z;
 		UnityEngine.Vector3 _9;
-		this.gameObject.transform.eulerAngles = _9 = ang3;
+		this.gameObject.transform.eulerAngles = _9 = ang_z;
 	}
 
 	public virtual void LineChangeleft()
@@ -219,20 +217,20 @@ public class Opponent_AI : UnityEngine.MonoBehaviour
 		// The left turn eases the wheels at rate 2, while the right turn eases at rate 1, so the
 		// two directions differ in feel.
 		obj_wleft = UnityEngine.Mathf.LerpAngle(this.w_l.localEulerAngles.y,-30,UnityEngine.Time.deltaTime * 2);
-		UnityEngine.Vector3 ang33;
-		ang33 = this.w_l.localEulerAngles;
+		UnityEngine.Vector3 ang_wleft;
+		ang_wleft = this.w_l.localEulerAngles;
 		float _;
-		ang33.y = _ = obj_wleft;
+		ang_wleft.y = _ = obj_wleft;
 		UnityEngine.Vector3 _1;
-		this.w_l.localEulerAngles = _1 = ang33;
+		this.w_l.localEulerAngles = _1 = ang_wleft;
 		float obj_wright;
 		obj_wright = UnityEngine.Mathf.LerpAngle(this.w_r.localEulerAngles.y,-30,UnityEngine.Time.deltaTime * 2);
-		UnityEngine.Vector3 ang44;
-		ang44 = this.w_r.localEulerAngles;
+		UnityEngine.Vector3 ang_wright;
+		ang_wright = this.w_r.localEulerAngles;
 		float _2;
-		ang44.y = _2 = obj_wright;
+		ang_wright.y = _2 = obj_wright;
 		UnityEngine.Vector3 _3;
-		this.w_r.localEulerAngles = _3 = ang44;
+		this.w_r.localEulerAngles = _3 = ang_wright;
 		float obj;
 		obj = UnityEngine.Mathf.LerpAngle(this.gameObject.transform.localEulerAngles.y,-100,UnityEngine.Time.deltaTime);
 		UnityEngine.Vector3 ang;
@@ -247,20 +245,20 @@ public class Opponent_AI : UnityEngine.MonoBehaviour
 	{
 		float obj_wleft;
 		obj_wleft = UnityEngine.Mathf.LerpAngle(this.w_l.localEulerAngles.y,30,UnityEngine.Time.deltaTime);
-		UnityEngine.Vector3 ang33;
-		ang33 = this.w_l.localEulerAngles;
+		UnityEngine.Vector3 ang_wleft;
+		ang_wleft = this.w_l.localEulerAngles;
 		float _;
-		ang33.y = _ = obj_wleft;
+		ang_wleft.y = _ = obj_wleft;
 		UnityEngine.Vector3 _1;
-		this.w_l.localEulerAngles = _1 = ang33;
+		this.w_l.localEulerAngles = _1 = ang_wleft;
 		float obj_wright;
 		obj_wright = UnityEngine.Mathf.LerpAngle(this.w_r.localEulerAngles.y,30,UnityEngine.Time.deltaTime);
-		UnityEngine.Vector3 ang44;
-		ang44 = this.w_r.localEulerAngles;
+		UnityEngine.Vector3 ang_wright;
+		ang_wright = this.w_r.localEulerAngles;
 		float _2;
-		ang44.y = _2 = obj_wright;
+		ang_wright.y = _2 = obj_wright;
 		UnityEngine.Vector3 _3;
-		this.w_r.localEulerAngles = _3 = ang44;
+		this.w_r.localEulerAngles = _3 = ang_wright;
 		float obj;
 		obj = UnityEngine.Mathf.LerpAngle(this.gameObject.transform.localEulerAngles.y,-80,UnityEngine.Time.deltaTime);
 		UnityEngine.Vector3 ang;
