@@ -1,6 +1,4 @@
 using System;
-using Boo.Lang.Runtime;
-using UnityScript.Lang;
 [Serializable]
 public class GameControl : UnityEngine.MonoBehaviour
 {
@@ -46,7 +44,7 @@ public class GameControl : UnityEngine.MonoBehaviour
 		this.cam_.target = this.bikes_[UnityEngine.PlayerPrefs.GetInt("Bike_Num",0)].transform;
 	}
 
-	public virtual void SomeFunction()
+	public virtual void DestroyEnemies()
 	{
 		this.gameObjects = UnityEngine.GameObject.FindGameObjectsWithTag("bike_Enemy");
 		for(int i = 0; i < this.gameObjects.Length; i++)
@@ -125,7 +123,7 @@ public class GameControl : UnityEngine.MonoBehaviour
 	{
 		// Coordinates are in the 1280x800 virtual space that AutoResize maps to the real screen.
 		UnityEngine.GUI.DrawTexture(new UnityEngine.Rect((Swidth / 2) - (this.lb_tex.width / 2),(Sheight / 2) - (this.lb_tex.height / 2),this.lb_tex.width,this.lb_tex.height),this.lb_tex);
-		UnityEngine.GUI.Label(new UnityEngine.Rect((Swidth / 2) - 125,Sheight / 2,300,100),string.Empty + UnityEngine.PlayerPrefs.GetFloat("HighScore",0).ToString("F0") + " km",this.text_Style);
+		UnityEngine.GUI.Label(new UnityEngine.Rect((Swidth / 2) - 125,Sheight / 2,300,100),UnityEngine.PlayerPrefs.GetFloat("HighScore",0).ToString("F0") + " km",this.text_Style);
 		if(UnityEngine.GUI.Button(new UnityEngine.Rect(((Swidth / 2) - 159) - 40,(Sheight / 2) + 80,159,127),string.Empty,this.yes_btn))
 		{
 			this.play_signin = false;
@@ -180,7 +178,7 @@ public class GameControl : UnityEngine.MonoBehaviour
 		this.death_sound.SetActive(true);
 		this.player_health.SetActive(false);
 		// Every call destroys all objects tagged "bike_Enemy" found at that moment.
-		this.Invoke("SomeFunction",0);
+		this.Invoke("DestroyEnemies",0);
 		this.Enemeies_Spwnner_POINT.SetActive(false);
 		this.mission_fail_panel.SetActive(true);
 	}
@@ -189,8 +187,8 @@ public class GameControl : UnityEngine.MonoBehaviour
 	{
 		UnityEngine.Vector2 ratio;
 		// Scale factors from the virtual size to the real screen. For example, a 1920x1080 screen
-		// gives a ratio of (1.5, 1.35). The int-to-float parse avoids integer division.
-		ratio = new UnityEngine.Vector2(UnityEngine.Screen.width / UnityScript.Lang.UnityBuiltins.parseFloat(screenWidth),UnityEngine.Screen.height / UnityScript.Lang.UnityBuiltins.parseFloat(screenHeight));
+		// gives a ratio of (1.5, 1.35). Dividing by a float avoids integer division.
+		ratio = new UnityEngine.Vector2(UnityEngine.Screen.width / (float)screenWidth,UnityEngine.Screen.height / (float)screenHeight);
 		UnityEngine.GUI.matrix = UnityEngine.Matrix4x4.TRS(UnityEngine.Vector3.zero,UnityEngine.Quaternion.identity,new UnityEngine.Vector3(ratio.x,ratio.y,1));
 	}
 }
