@@ -19,7 +19,7 @@ public class MainMenuSpawn : UnityEngine.MonoBehaviour
 	{
 		// Advances before spawning, so the first spawn is cars[1] when there is more than one car.
 		// An empty array throws.
-		if(this.index < System.Linq.Enumerable.Count(this.cars) - 1)
+		if(this.index < this.cars.Length - 1)
 		{
 			this.index++;
 		}

@@ -6,13 +6,13 @@ public class wheelspin : UnityEngine.MonoBehaviour
 	public UnityEngine.WheelCollider wheelCollider;
 	public virtual void Start()
 	{
-		this.wheelCollider = ((UnityEngine.WheelCollider)(this.gameObject.GetComponent(typeof(UnityEngine.WheelCollider))));
+		this.wheelCollider = this.gameObject.GetComponent<UnityEngine.WheelCollider>();
 	}
 
 	public virtual void Update()
 	{
 		// rpm/60*360 gives degrees per second. For example, 60 rpm is 360°/s. The minus sign sets
 		// the spin direction about z.
-		this.wheelTransform.Rotate(0,0,((((this.wheelCollider.rpm / 60) * -360) * UnityEngine.Time.deltaTime)));
+		this.wheelTransform.Rotate(0,0,this.wheelCollider.rpm / 60 * -360 * UnityEngine.Time.deltaTime);
 	}
 }

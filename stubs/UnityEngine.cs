@@ -114,19 +114,9 @@ namespace UnityEngine
 			return component;
 		}
 
-		public Component GetComponent(System.Type type)
-		{
-			return this.components.Find(type.IsInstanceOfType);
-		}
-
-		public Component GetComponent(string type)
-		{
-			return this.components.Find(c => c.GetType().Name == type);
-		}
-
 		public T GetComponent<T>() where T : Component
 		{
-			return (T)this.GetComponent(typeof(T));
+			return (T)this.components.Find(c => c is T);
 		}
 
 		public void SendMessage(string methodName)
